@@ -114,7 +114,7 @@ namespace Overlord.Commands.GEIncell2000
         /// <summary>
         /// Note that no Port integer is passed into this version of Setup
         /// </summary>
-        public void Setup()
+        public override void Setup()
         {
             // EthernetPort based command or others that don't require port assignment
             string hostname = string.Empty;
@@ -380,7 +380,7 @@ namespace Overlord.Commands.GEIncell2000
                                         break;
                                 }
                             }
-                            while (!ready && (state < (int)INCell.ImagerState.Error && state == (int)INCell.ImagerState.InLoadDelay));
+                            while (!ready && (state < (int)Messages.ImagerState.StateValue.Error && state == (int)Messages.ImagerState.StateValue.LoadDelay));
                         }
                         catch (Exception errorCheckingReadyState)
                         {
@@ -445,7 +445,7 @@ namespace Overlord.Commands.GEIncell2000
                                     Core.OverlordTraceSourceWrite($"GEINCell.Commamd.Runtime - Timeout waiting to complete - state={state}");
                                     throw new INCellException($"Timeout waiting for IN Cell to complete. Last status: {state}");
                                 }
-                            } while (state >= (int)INCell.ImagerState.InLoadDelay);
+                            } while (state >= (int)Messages.ImagerState.StateValue.LoadDelay);
 
                             Core.OverlordTraceSourceWrite("GEINCell.Commamd.Runtime - Complete");
                         }

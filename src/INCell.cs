@@ -628,7 +628,7 @@ namespace Overlord.Commands.GEIncell2000
             }
         }
 
-        private static RoboticsMessage GetRobotMessageFromType(string messageType)
+        internal static RoboticsMessage GetRobotMessageFromType(string messageType)
         {
             Core.OverlordTraceSourceWrite(String.Format("GEINCell.INCell.GetRobotMessageFromType - messageType={0}",
                 messageType));

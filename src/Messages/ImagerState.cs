@@ -6,6 +6,24 @@ namespace Overlord.Commands.GEIncell2000.Messages
     internal class ImagerState : RoboticsMessage
     {
 
+        #region Enumerations
+
+        /// <summary>
+        /// The state numbers the imager reports; Error follows the last of them.
+        /// </summary>
+        internal enum StateValue
+        {
+            Idle = ImagerStateIdle,
+            WaitingForPlate = ImagerStateWaitingForNextPlate,
+            LoadDelay = ImagerStateLoadDelay,
+            WaitingForStartScan = ImagerStateWaitingForStartScan,
+            LampWarmup = ImagerStateLampWarmpUp,
+            Scanning = ImagerStateScanning,
+            Error
+        }
+
+        #endregion
+
         #region Internal Variables
 
         private int _imagerState;
