@@ -546,7 +546,7 @@ namespace Overlord.Commands.GEIncell2000
             return _comm.SendMessage(message.GetSoapMessage(), waitForResponse);
         }
 
-        private static List<RoboticsMessage> GetReturnMessage(string messageContent, Type returnType = null)
+        internal static List<RoboticsMessage> GetReturnMessage(string messageContent, Type returnType = null)
         {
             var allMessages = RoboticsMessageHandler.ParseXML(messageContent);
             Core.OverlordTraceSourceWrite(String.Format("GEINCell.INCell.Connect - allMessages.Count={0}",

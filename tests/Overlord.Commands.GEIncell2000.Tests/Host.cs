@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using Overlord.Utilities;
 using Xunit;
 using Action = Overlord.Model.Action;
@@ -19,6 +21,7 @@ namespace Overlord.Commands.GEIncell2000.Tests
             Overlord.Utilities.Security.Control.GrantSockets(1);
             Core.Variables.Clear();
             Core.RunEngineAborted = false;
+            Properties.Settings.Default.Reload();
         }
 
         internal static Command NewCommand(string port = "5025")
@@ -45,6 +48,18 @@ namespace Overlord.Commands.GEIncell2000.Tests
             var parms = new ParameterHelper(null) { ActionType = type };
             fill?.Invoke(parms);
             return new Action { Parameters = parms.ToString() };
+        }
+
+        /// <summary>
+        /// A port on which nothing listens.
+        /// </summary>
+        internal static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         internal static void SetVariable(string name, object value)
