@@ -73,8 +73,8 @@ namespace Overlord.Commands.GEIncell2000
                 if (cboProtocol.Text == string.Empty)
                 {
                     MessageBox.Show("Please select a protocol to run", "GE IN Cell Edit", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    // btnOK has DialogResult.OK, so clicking it would close the dialog; setting
-                    // None keeps the form open so the user can correct the input. The early return
+                    // The dialog closes only when OK is set at the end of this method, so
+                    // returning keeps the form open so the user can correct the input. The early return
                     // leaves _action.Parameters as it was.
                     DialogResult = DialogResult.None;
                     return;
@@ -147,6 +147,9 @@ namespace Overlord.Commands.GEIncell2000
             // Reached only when validation passed. This is the single place where the edited
             // settings are written back to the action.
             _action.Parameters = _paramHelper.ToString();
+            // Set here, not on the button: Mono closes a modal form as soon as its DialogResult
+            // is set, which would close it before the checks above.
+            DialogResult = DialogResult.OK;
         }
 
         private void EditForm_Load(object sender, EventArgs e)
@@ -379,7 +382,6 @@ namespace Overlord.Commands.GEIncell2000
             // btnOK
             // 
             this.btnOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOK.Location = new System.Drawing.Point(530, 379);
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(67, 23);

@@ -47,13 +47,15 @@ namespace Overlord.Commands.GEIncell2000
             {
                 MessageBox.Show("Please select a protocol to run", "GE IN Cell Select", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 // Keeps the dialog open, as EditForm does.
-                DialogResult = DialogResult.None;
                 return;
             }
 
             SetVariable(_paramHelper.ProtocolVariable, txtProtocol.Text);
             SetVariable(_paramHelper.FolderVariable, txtPath.Text);
             SetVariable(_paramHelper.AnnoVariable, txtAnno.Text);
+            // Set here, not on the button: Mono closes a modal form as soon as its DialogResult
+            // is set, which would close it before the check above.
+            DialogResult = DialogResult.OK;
         }
 
         private void btnOpenProtocol_Click(object sender, EventArgs e)
@@ -198,7 +200,6 @@ namespace Overlord.Commands.GEIncell2000
             // 
             // btnOK
             // 
-            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOK.Location = new System.Drawing.Point(268, 117);
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(67, 23);

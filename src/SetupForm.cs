@@ -103,8 +103,8 @@ namespace Overlord.Commands.GEIncell2000
          catch( Exception ex )
          {
             MessageBox.Show(ex.Message, "GE IN Cell", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-            // Setting DialogResult to None cancels the OK button's automatic close, keeping the
-            // dialog open so the user can correct the host.
+            // The dialog closes only when btnOK_Click sets OK at its end, so returning here
+            // keeps it open so the user can correct the host.
             this.DialogResult = DialogResult.None;
             return;
          }
@@ -117,6 +117,9 @@ namespace Overlord.Commands.GEIncell2000
          // succeeds.
          this.RunTimeout = int.Parse( this.numReadTimeout.Value.ToString() );
          this.SaveType = cboSaveType.Text;
+         // Set here, not on the button: Mono closes a modal form as soon as its DialogResult is
+         // set, which would close it before the host is checked.
+         this.DialogResult = DialogResult.OK;
       }
 
       private void btnTestConnection_Click( object sender, EventArgs e )
@@ -242,7 +245,6 @@ namespace Overlord.Commands.GEIncell2000
          // btnOK
          // 
          this.btnOK.Anchor = ( (AnchorStyles)( ( AnchorStyles.Bottom | AnchorStyles.Right ) ) );
-         this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
          this.btnOK.Location = new System.Drawing.Point( 178, 234 );
          this.btnOK.Name = "btnOK";
          this.btnOK.Size = new System.Drawing.Size( 67, 23 );

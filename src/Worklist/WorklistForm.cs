@@ -25,6 +25,10 @@ namespace Overlord.Commands.GEIncell2000.Worklist
         internal WorklistForm(Command.eIncellType incellType, string cancelVariable)
         {
             this.InitializeComponent();
+            // OK and Cancel set the dialog's result in their handlers once their checks pass:
+            // Mono closes a modal form as soon as its DialogResult is set. Being the CancelButton
+            // gave btnCancel a result of its own.
+            this.btnCancel.DialogResult = DialogResult.None;
 
             _incellType = incellType;
             _worklist = new WorklistCollection();
@@ -48,8 +52,8 @@ namespace Overlord.Commands.GEIncell2000.Worklist
         {
             if (MessageBox.Show("Are you sure you wish to cancel the Worklist", "GE IN Cell Worklist", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
             {
-                // Cancel is the form's CancelButton with DialogResult.Cancel, so resetting to None
-                // keeps the dialog open when the user answers No.
+                // The dialog closes only when Cancel is set at the end of this method, so it
+                // stays open when the user answers No.
                 this.DialogResult = DialogResult.None;
                 return;
             }
@@ -57,6 +61,7 @@ namespace Overlord.Commands.GEIncell2000.Worklist
             // never on OK.
             Variable cancelVariable = Core.Variables[_cancelVariable];
             cancelVariable.Value = true;
+            this.DialogResult = DialogResult.Cancel;
         }
 
         private void btnOK_Click(object sender, EventArgs e)
@@ -67,6 +72,7 @@ namespace Overlord.Commands.GEIncell2000.Worklist
                 // the folder shown in the box.
                 _worklist.BasePath = this.txtBasePath.Text;
                 _worklistSettings = this.SaveWorkList();
+                this.DialogResult = DialogResult.OK;
             }
             catch (Exception ex)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using Overlord.Utilities;
@@ -60,6 +61,20 @@ namespace Overlord.Commands.GEIncell2000.Tests
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             return port;
+        }
+
+        internal static string NewFolder()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        internal static string WriteProtocol(string folder, string name)
+        {
+            var path = Path.Combine(folder, name);
+            File.WriteAllText(path, "<protocol/>");
+            return path;
         }
 
         internal static void SetVariable(string name, object value)

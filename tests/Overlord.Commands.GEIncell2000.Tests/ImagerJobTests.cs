@@ -18,14 +18,12 @@ namespace Overlord.Commands.GEIncell2000.Tests
     public class ImagerJobTests : Host, IDisposable
     {
         private readonly ImagerStandIn _imager = new ImagerStandIn(0, TextWriter.Null, scanSeconds: 1);
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        private readonly string _folder = NewFolder();
         private readonly string _protocolFile;
 
         public ImagerJobTests()
         {
-            Directory.CreateDirectory(_folder);
-            _protocolFile = Path.Combine(_folder, "Assay.xaqp");
-            File.WriteAllText(_protocolFile, "<protocol/>");
+            _protocolFile = WriteProtocol(_folder, "Assay.xaqp");
             SetVariable("protocolVar", _protocolFile);
             SetVariable("folderVar", _folder);
             SetVariable("annoVar", "Plate:1/A");
@@ -117,18 +115,14 @@ namespace Overlord.Commands.GEIncell2000.Tests
         [Fact]
         public void Setup_test_connection_reports_success_and_failure()
         {
-            using (var driver = new Operator(form => Operator.Click(form, "btnTestConnection"), form => Operator.Click(form, "btnCancel")))
-            {
-                Configured(_imager.Port.ToString()).Setup();
-                Assert.Equal(new[] { "Test connection successful" }, driver.Messages);
-            }
+            var driver = Operator.Drive(Configured(_imager.Port.ToString()).Setup,
+                form => Operator.Click(form, "btnTestConnection"), form => Operator.Click(form, "btnCancel"));
+            Assert.Equal(new[] { "Test connection successful" }, driver.Messages);
 
             Settings.Default["CheckConnectionTimeout"] = 1;
-            using (var driver = new Operator(form => Operator.Click(form, "btnTestConnection"), form => Operator.Click(form, "btnCancel")))
-            {
-                Configured(FreePort().ToString()).Setup();
-                Assert.Equal(new[] { "Test connection failed. Check IN Cell software has robotics mode enabled." }, driver.Messages);
-            }
+            driver = Operator.Drive(Configured(FreePort().ToString()).Setup,
+                form => Operator.Click(form, "btnTestConnection"), form => Operator.Click(form, "btnCancel"));
+            Assert.Equal(new[] { "Test connection failed. Check IN Cell software has robotics mode enabled." }, driver.Messages);
         }
     }
 }

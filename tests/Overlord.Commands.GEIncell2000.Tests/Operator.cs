@@ -13,18 +13,15 @@ namespace Overlord.Commands.GEIncell2000.Tests
     /// message box (keeping its text) and, once the time is up, closes what is still open so that
     /// a test fails, not hangs.
     /// </summary>
-    internal sealed class Operator : IDisposable
+    internal sealed class Operator
     {
         private readonly Queue<Action<Form>> _steps;
-        private readonly Timer _timer = new Timer { Interval = 100 };
         private readonly DateTime _deadline = DateTime.Now.AddSeconds(30);
         private bool _timedOut;
 
-        internal Operator(params Action<Form>[] steps)
+        private Operator(Action<Form>[] steps)
         {
             _steps = new Queue<Action<Form>>(steps);
-            _timer.Tick += Tick;
-            _timer.Start();
         }
 
         /// <summary>
@@ -37,6 +34,30 @@ namespace Overlord.Commands.GEIncell2000.Tests
         /// </summary>
         internal Queue<DialogResult> Answers { get; } = new Queue<DialogResult>();
 
+        /// <summary>
+        /// Opens the dialogs with open and takes the steps in them; fails when a dialog had to be
+        /// closed or a step was left undone.
+        /// </summary>
+        internal static Operator Drive(System.Action open, params Action<Form>[] steps)
+        {
+            return Drive(new DialogResult[0], open, steps);
+        }
+
+        internal static Operator Drive(DialogResult[] answers, System.Action open, params Action<Form>[] steps)
+        {
+            var driver = new Operator(steps);
+            Array.ForEach(answers, driver.Answers.Enqueue);
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += driver.Tick;
+                timer.Start();
+                open();
+            }
+            Assert.False(driver._timedOut, "A dialog was still open when the time was up");
+            Assert.Empty(driver._steps);
+            return driver;
+        }
+
         internal static void Click(Form form, string name)
         {
             Find<Button>(form, name).PerformClick();
@@ -47,19 +68,47 @@ namespace Overlord.Commands.GEIncell2000.Tests
             Find<Control>(form, name).Text = text;
         }
 
+        /// <summary>
+        /// In a file dialog: types the path as the file name and opens (or saves) it.
+        /// </summary>
+        internal static void ChooseFile(Form form, string path)
+        {
+            form.Controls.OfType<ComboBox>().Single(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            form.Controls.OfType<Button>().Single(button => button.Text == "Open" || button.Text == "Save").PerformClick();
+        }
+
+        /// <summary>
+        /// In a folder dialog: opens the tree down to the folder, selects it and clicks OK.
+        /// </summary>
+        internal static void ChooseFolder(Form form, string path)
+        {
+            var tree = form.Controls.OfType<TreeView>().Single();
+            tree.SelectedNode = FindFolder(tree.Nodes, path);
+            form.Controls.OfType<Button>().Single(button => button.Text == "OK").PerformClick();
+        }
+
         internal static T Find<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true).Single();
         }
 
         /// <summary>
-        /// Fails the test when a dialog had to be closed or a step was left undone.
+        /// Each folder node is tagged with its path; the desktop and computer nodes lead to the drives.
         /// </summary>
-        public void Dispose()
+        private static TreeNode FindFolder(TreeNodeCollection nodes, string path)
         {
-            _timer.Dispose();
-            Assert.False(_timedOut, "A dialog was still open when the time was up");
-            Assert.Empty(_steps);
+            foreach (TreeNode node in nodes)
+            {
+                var tag = Convert.ToString(node.Tag);
+                if (tag == path) return node;
+                if (tag == "Desktop://" || tag == "MyComputer://" || (tag.Length > 0 && path.StartsWith(tag.TrimEnd('/') + "/")))
+                {
+                    node.Expand();
+                    var found = FindFolder(node.Nodes, path);
+                    if (found != null) return found;
+                }
+            }
+            return null;
         }
 
         private void Tick(object sender, EventArgs e)
