@@ -102,7 +102,7 @@ namespace Overlord.Commands.GEIncell2000.Tests
                 {
                     while (!imager.Received.Contains("StartScan")) Thread.Sleep(50);
                     Core.RunEngineAborted = true;
-                });
+                }) { IsBackground = true };
                 abort.Start();
 
                 Configured(imager.Port.ToString()).Runtime(RunStep());
