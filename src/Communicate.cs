@@ -24,11 +24,11 @@ namespace Overlord.Commands.GEIncell2000
         readonly IPAddress _hostname;
         readonly int _port;
         /// <summary>
-        /// Both fields are static, so every instance shares them. A connect on one instance resets
-        /// and signals the same event and error slot as any other.
+        /// Each instance has its own event and error slot, so connects on other instances do not
+        /// touch them.
         /// </summary>
-        private static readonly ManualResetEvent ConnectEvent = new ManualResetEvent(false);
-        private static Exception _connectError;
+        private readonly ManualResetEvent ConnectEvent = new ManualResetEvent(false);
+        private Exception _connectError;
 
         internal Communicate(IPAddress hostname, int port)
         {
@@ -41,7 +41,7 @@ namespace Overlord.Commands.GEIncell2000
         /// This runs on a callback thread. It always signals the event, even on failure, so the
         /// waiting Connect is released. A null client counts as success.
         /// </summary>
-        public static void ConnectCallback(IAsyncResult ar)
+        public void ConnectCallback(IAsyncResult ar)
         {
             try
             {
@@ -143,14 +143,18 @@ namespace Overlord.Commands.GEIncell2000
                 if (waitForResponse)
                 {
                     // This is one byte less than the buffer size, so 65535 bytes. A single Receive
-                    // returns whatever has arrived up to that size, and the response is not
-                    // assembled from several reads.
+                    // returns whatever has arrived up to that size, so reads go on until the text
+                    // ends with an envelope's closing tag, or the peer closes the connection.
                     byte[] bytesToRead = new byte[bufferSize - 1];
-                    int numBytesRead = _tcpClient.Client.Receive(bytesToRead, bytesToRead.Length, SocketFlags.None);
-                    Core.OverlordTraceSourceWrite($"GEINCell.Communicate.SendMessage - byteCount={numBytesRead}");
-                    // Zero bytes read gives an empty string. ASCII decoding turns bytes above 127
-                    // into '?'.
-                    string response = asen.GetString(bytesToRead, 0, numBytesRead);
+                    string response = string.Empty;
+                    int numBytesRead;
+                    do
+                    {
+                        numBytesRead = _tcpClient.Client.Receive(bytesToRead, bytesToRead.Length, SocketFlags.None);
+                        Core.OverlordTraceSourceWrite($"GEINCell.Communicate.SendMessage - byteCount={numBytesRead}");
+                        // ASCII decoding turns bytes above 127 into '?'.
+                        response += asen.GetString(bytesToRead, 0, numBytesRead);
+                    } while (numBytesRead > 0 && !response.TrimEnd().EndsWith(":Envelope>", StringComparison.Ordinal));
                     Core.OverlordTraceSourceWrite($"GEINCell.Communicate.SendMessage - response={response}");
                     return response;
                 }

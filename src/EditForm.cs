@@ -90,11 +90,11 @@ namespace Overlord.Commands.GEIncell2000
 
                 // Rejects & plus the characters Windows does not allow in file names. The check is
                 // a plain substring test, so a single match anywhere blocks OK.
-                bool badInput = cboAnno.Text.Contains("&") || cboAnno.Text.Contains("\\") || cboAnno.Text.Contains("/") || cboAnno.Text.Contains(":") || cboAnno.Text.Contains("*") || cboAnno.Text.Contains("?") || cboAnno.Text.Contains("<") || cboAnno.Text.Contains(">") || cboAnno.Text.Contains("|");
+                bool badInput = cboAnno.Text.Contains("&") || cboAnno.Text.Contains("\"") || cboAnno.Text.Contains("\\") || cboAnno.Text.Contains("/") || cboAnno.Text.Contains(":") || cboAnno.Text.Contains("*") || cboAnno.Text.Contains("?") || cboAnno.Text.Contains("<") || cboAnno.Text.Contains(">") || cboAnno.Text.Contains("|");
 
                 if (badInput)
                 {
-                    MessageBox.Show("Annotation cannot contain the following characters: &, \\, /, :, *, ?, <, >, |");
+                    MessageBox.Show("Annotation cannot contain the following characters: &, \", \\, /, :, *, ?, <, >, |");
                     DialogResult = DialogResult.None;
                     return;
                 }

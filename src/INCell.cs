@@ -65,10 +65,12 @@ namespace Overlord.Commands.GEIncell2000
             // connection is open at a time.
             Disconnect();
             System.Net.IPAddress ipAddress;
-            // TryParse only accepts a literal IP address; a host name leaves ipAddress null. The
-            // Equals call on the next line then throws NullReferenceException.
-            System.Net.IPAddress.TryParse(hostname, out ipAddress);
-            if (ipAddress.Equals(_localHostIPAddress)) _isLocalHost = true;
+            // TryParse only accepts a literal IP address; a host name is looked up instead, and
+            // its first IPv4 address is used, as the client connects over IPv4.
+            if (!System.Net.IPAddress.TryParse(hostname, out ipAddress))
+                ipAddress = Array.Find(System.Net.Dns.GetHostAddresses(hostname),
+                    address => address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork);
+            _isLocalHost = _localHostIPAddress.Equals(ipAddress);
             Core.OverlordTraceSourceWrite(String.Format("GEINCell.INCell.Connect - ipAddress={0}",
                 ipAddress));
 
@@ -258,6 +260,7 @@ namespace Overlord.Commands.GEIncell2000
 
             // clean the folder portion of the passed annotation text
             annotation = annotation.Replace("&", String.Empty)
+                .Replace("\"", String.Empty)
                 .Replace("\\", String.Empty)
                 .Replace("/", String.Empty)
                 .Replace(":", String.Empty)
@@ -341,11 +344,11 @@ namespace Overlord.Commands.GEIncell2000
 
             // try a number of times to guarantee success
             const int maxAttempts = 3;
-            // Runs maxAttempts + 1 times (i = 0..3), so up to four full passes of Protocol,
-            // ImageStack, PlateInserted, state wait, status check and StartScan happen before
-            // giving up. A pass only counts as failed when the StartScan reply contains "NOT BEEN
-            // ASSIGNED"; any exception thrown inside a pass leaves the loop at once with no retry.
-            for (var i = 0; i <= maxAttempts; ++i)
+            // Up to maxAttempts full passes of Protocol, ImageStack, PlateInserted, state wait,
+            // status check and StartScan happen before giving up. A pass only counts as failed
+            // when the StartScan reply contains "NOT BEEN ASSIGNED"; any exception thrown inside a
+            // pass leaves the loop at once with no retry.
+            for (var i = 0; i < maxAttempts; ++i)
             {
                 // set the current protocol to be used for next back
                 Core.OverlordTraceSourceWrite("GEINCell.INCell.Run - Send set protocol");
@@ -410,10 +413,8 @@ namespace Overlord.Commands.GEIncell2000
                 // get imager ready for an actual StartScan
                 Core.OverlordTraceSourceWrite("GEINCell.INCell.Run - StartScan beginning soon...");
                 System.Threading.Thread.Sleep(1000);
-                // This deadline adds PreRunCheckTimeout as seconds, while the state wait above
-                // uses the same setting as minutes; a setting of 2 gives two minutes for the state
-                // wait but only two seconds here.
-                endTime = DateTime.Now.AddSeconds(Settings.Default.PreRunCheckTimeout);
+                // PreRunCheckTimeout is in minutes, as in the state wait above.
+                endTime = DateTime.Now.AddMinutes(Settings.Default.PreRunCheckTimeout);
                 var statusReceived = false;
                 // The do-while always sends at least one GetStatus before the deadline is checked.
                 // A reply that fails to parse, or that holds an imager error, is logged and the
@@ -457,9 +458,8 @@ namespace Overlord.Commands.GEIncell2000
                 // Compared in upper case, so the reply text matches whatever its letter case.
                 if (allMessages.ToUpper().Contains("NOT BEEN ASSIGNED"))
                 {
-                    // The number logged is always maxAttempts, not the current pass number.
                     Core.OverlordTraceSourceWrite(
-                        String.Format("GEINCell.INCell.Run - Checking parameters, FAILED ATTEMPT {0}...", maxAttempts));
+                        String.Format("GEINCell.INCell.Run - Checking parameters, FAILED ATTEMPT {0}...", i + 1));
                 }
                 else
                 {
@@ -471,8 +471,6 @@ namespace Overlord.Commands.GEIncell2000
 
             if (!success)
             {
-                // The count in this message is maxAttempts (3), even though up to four passes were
-                // tried.
                 throw new INCellException(String.Format("Error setting parameters for run. {0} unsuccessful attempts.",
                     maxAttempts));
             }

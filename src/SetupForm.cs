@@ -182,9 +182,11 @@ namespace Overlord.Commands.GEIncell2000
 
          try
          {
-            Ping _ping = new Ping();
-            PingReply _reply = _ping.Send( host );
-            pingResult = ( _reply != null && _reply.Status == IPStatus.Success );
+            using( Ping _ping = new Ping() )
+            {
+               PingReply _reply = _ping.Send( host );
+               pingResult = ( _reply != null && _reply.Status == IPStatus.Success );
+            }
          }
          catch( PingException ex )
          {

@@ -65,10 +65,9 @@ namespace Overlord.Commands.GEIncell2000.Messages
 
         private void CreateMessage()
         {
-            // _reason is inserted into the XML without escaping, so characters such as '<' or '&'
-            // in a reason end up in the SOAP body as they are.
+            // _reason is XML-escaped, so characters such as '<' or '&' in a reason arrive as text.
             SoapMessageBody = "<m:Cancel>" +
-                              "<m:Reason>" + _reason + "</m:Reason>" +
+                              "<m:Reason>" + System.Security.SecurityElement.Escape(_reason) + "</m:Reason>" +
                               "</m:Cancel>";
         }
     }

@@ -104,10 +104,9 @@ namespace Overlord.Commands.GEIncell2000.Messages
 
         private void CreateMessage()
         {
-            // The text is inserted without XML escaping, so '<' or '&' in the message ends up in
-            // the body as it is and can make it invalid XML.
+            // The text is XML-escaped, so '<' or '&' in the message arrive as text.
             SoapMessageBody = "<m:ClientMessage>" +
-                              "<m:Message>" + _clientMessage + "</m:Message>" +
+                              "<m:Message>" + System.Security.SecurityElement.Escape(_clientMessage) + "</m:Message>" +
                               "</m:ClientMessage>";
         }
     }

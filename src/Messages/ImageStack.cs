@@ -131,8 +131,8 @@ namespace Overlord.Commands.GEIncell2000.Messages
             // Child order here is BaseFolder, Annotation, FolderNaming, which differs from the
             // argument order of SetImageStack.
             this.SoapMessageBody = "<m:ImageStack>" +
-                "<m:BaseFolder>" + _baseFolderPath + "</m:BaseFolder>" +
-                "<m:Annotation>" + _annotation + "</m:Annotation>" +
+                "<m:BaseFolder>" + System.Security.SecurityElement.Escape(_baseFolderPath) + "</m:BaseFolder>" +
+                "<m:Annotation>" + System.Security.SecurityElement.Escape(_annotation) + "</m:Annotation>" +
                 "<m:FolderNaming>" + _folderNaming + "</m:FolderNaming>" +
                 "</m:ImageStack>";
                 

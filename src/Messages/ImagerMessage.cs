@@ -69,9 +69,9 @@ namespace Overlord.Commands.GEIncell2000.Messages
         private void CreateMessage()
         {
 
-            // The text is placed between the tags exactly as given.
+            // The text is placed between the tags XML-escaped.
             this.SoapMessageBody = "<m:ImagerMessage>" +
-                "<m:Message>" + _imagerMessage + "</m:Message>" +
+                "<m:Message>" + System.Security.SecurityElement.Escape(_imagerMessage) + "</m:Message>" +
                 "</m:ImagerMessage>";
                 
         }

@@ -43,9 +43,8 @@ namespace Overlord.Commands.GEIncell2000.Messages
 
         internal ImagerStatus()
         {
-            // This value is passed to the formatter, but the temperature text depends only on the
-            // float's own ToString.
-            _temperatureFormat = (0.0M.ToString());
+            // The format "0.0" gives temperatures one decimal place.
+            _temperatureFormat = (0.0M.ToString(System.Globalization.CultureInfo.InvariantCulture));
             _protocolList = null;
             
             // Builds the body now, so a new instance is sendable with its defaults.
@@ -301,7 +300,7 @@ namespace Overlord.Commands.GEIncell2000.Messages
         private string CreateLastImageStackSoapMessage()
         {
 
-            return "<m:LastImageStack>" + _lastImageStackFolderPath + "</m:LastImageStack>";
+            return "<m:LastImageStack>" + System.Security.SecurityElement.Escape(_lastImageStackFolderPath) + "</m:LastImageStack>";
 
         }
         private string CreateLampSoapMessage()
@@ -314,7 +313,7 @@ namespace Overlord.Commands.GEIncell2000.Messages
 
         }
         /// <summary>
-        /// Temperatures use the current culture, so 25.5 may appear as "25,5" on some systems.
+        /// Temperatures use the invariant culture, so 25.5 appears as "25.5" on every system.
         /// </summary>
         private string CreatePlateHeaterSoapMessage()
         {
@@ -341,7 +340,7 @@ namespace Overlord.Commands.GEIncell2000.Messages
                 for (int i = 0; i < _protocolList.Count; i++)
                 {
 
-                    soapMessage = soapMessage + "<m:Protocol>" + _protocolList[i].ToString() + "</m:Protocol>";
+                    soapMessage = soapMessage + "<m:Protocol>" + System.Security.SecurityElement.Escape(_protocolList[i].ToString()) + "</m:Protocol>";
 
                 }
 
@@ -369,8 +368,8 @@ namespace Overlord.Commands.GEIncell2000.Messages
         #region Get Required Float Format String
 
         /// <summary>
-        /// Returns the float's default culture text, for example 10 gives "10" and 37.5f gives
-        /// "37.5" under an invariant-style culture.
+        /// Formats the float with the formatter in the invariant culture, for example 10 gives
+        /// "10.0" and 37.5f gives "37.5" with "0.0".
         /// </summary>
         internal string GetRequiredFloatFormatString(float input, string formatter)
         {
@@ -380,13 +379,13 @@ namespace Overlord.Commands.GEIncell2000.Messages
             try
             {
 
-                output = input.ToString();
+                output = input.ToString(formatter, System.Globalization.CultureInfo.InvariantCulture);
 
             }
             catch (Exception)
             {
 
-                output = input.ToString();
+                output = input.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
             }
 

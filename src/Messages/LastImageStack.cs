@@ -61,7 +61,7 @@ namespace Overlord.Commands.GEIncell2000.Messages
         private void CreateMessage()
         {
 
-            this.SoapMessageBody = "<m:LastImageStack>" + _lastImageStackFolderPath + "</m:LastImageStack>";
+            this.SoapMessageBody = "<m:LastImageStack>" + System.Security.SecurityElement.Escape(_lastImageStackFolderPath) + "</m:LastImageStack>";
 
         }
 

@@ -177,9 +177,8 @@ namespace Overlord.Commands.GEIncell2000.Messages
 
 		private void CreateMessage()
 		{
-			// The reason is concatenated into the XML without escaping, so a reason containing
-			// markup characters changes the message structure rather than appearing as text.
-			SoapMessageBody = "<m:Abort><m:Reason>" + _reason + "</m:Reason></m:Abort>";
+			// The reason is XML-escaped, so markup characters in it appear as text.
+			SoapMessageBody = "<m:Abort><m:Reason>" + System.Security.SecurityElement.Escape(_reason) + "</m:Reason></m:Abort>";
 		}
 		#endregion
 	}

@@ -61,8 +61,8 @@ namespace Overlord.Commands.GEIncell2000.Messages
         private void CreateMessage()
         {
 
-            // The password is placed between the tags exactly as stored.
-            this.SoapMessageBody = "<m:Password>" + _password + "</m:Password>";
+            // The password is placed between the tags XML-escaped.
+            this.SoapMessageBody = "<m:Password>" + System.Security.SecurityElement.Escape(_password) + "</m:Password>";
 
         }
 

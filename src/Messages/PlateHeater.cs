@@ -27,9 +27,8 @@ namespace Overlord.Commands.GEIncell2000.Messages
 
         internal PlateHeater()
         {
-            // This value reaches the formatter, but the output depends only on the float's
-            // ToString.
-            _temperatureFormat = (0.0M.ToString());
+            // The format "0.0" gives temperatures one decimal place.
+            _temperatureFormat = (0.0M.ToString(System.Globalization.CultureInfo.InvariantCulture));
             CreateMessage();
 
         }
@@ -113,8 +112,8 @@ namespace Overlord.Commands.GEIncell2000.Messages
         #region Get Required Float Format String
 
         /// <summary>
-        /// Uses current-culture float text, so the decimal separator can be a comma on some
-        /// systems.
+        /// Uses the formatter in the invariant culture, so the decimal separator is always a
+        /// point.
         /// </summary>
         internal string GetRequiredFloatFormatString(float input, string formatter)
         {
@@ -124,13 +123,13 @@ namespace Overlord.Commands.GEIncell2000.Messages
             try
             {
 
-                output = input.ToString();
+                output = input.ToString(formatter, System.Globalization.CultureInfo.InvariantCulture);
 
             }
             catch (Exception)
             {
 
-                output = input.ToString();
+                output = input.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
             }
 

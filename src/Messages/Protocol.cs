@@ -60,7 +60,7 @@ namespace Overlord.Commands.GEIncell2000.Messages
 
             // The .xaqp extension is always appended, so pass the name without it; for example,
             // "Assay1" becomes "Assay1.xaqp".
-            this.SoapMessageBody = "<m:Protocol><m:XAQP>" + _protocolName + ".xaqp</m:XAQP></m:Protocol>";
+            this.SoapMessageBody = "<m:Protocol><m:XAQP>" + System.Security.SecurityElement.Escape(_protocolName) + ".xaqp</m:XAQP></m:Protocol>";
 
         }
 

@@ -73,7 +73,7 @@ namespace Overlord.Commands.GEIncell2000.Messages
 
                     // Names keep their list order; for ["A"] the body is
                     // <m:ProtocolList><m:Protocol>A</m:Protocol></m:ProtocolList>.
-                    this.SoapMessageBody = this.SoapMessageBody + "<m:Protocol>" + _protocolList[i].ToString() + "</m:Protocol>";
+                    this.SoapMessageBody = this.SoapMessageBody + "<m:Protocol>" + System.Security.SecurityElement.Escape(_protocolList[i].ToString()) + "</m:Protocol>";
 
                 }
 

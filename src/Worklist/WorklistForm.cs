@@ -40,8 +40,8 @@ namespace Overlord.Commands.GEIncell2000.Worklist
             this.btnSetProtocol.Enabled = false;
             this.btnSetAnnotation.Enabled = false;
 
-            // Only warns: the dialog still opens with an unknown key, and cancelling would then
-            // fail when the variable is looked up.
+            // Only warns: the dialog still opens with an unknown key, and cancelling then sets
+            // no flag.
             if (!Core.Variables.ContainsKey(_cancelVariable))
             {
                 MessageBox.Show("Invalid cancel variable selected - cannot find variable " + _cancelVariable, "GE IN Cell Worklist", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -58,9 +58,12 @@ namespace Overlord.Commands.GEIncell2000.Worklist
                 return;
             }
             // Set only after the user confirms, so the flag is raised on a confirmed cancel and
-            // never on OK.
-            Variable cancelVariable = Core.Variables[_cancelVariable];
-            cancelVariable.Value = true;
+            // never on OK; an unknown key, already warned of on load, raises none.
+            if (Core.Variables.ContainsKey(_cancelVariable))
+            {
+                Variable cancelVariable = Core.Variables[_cancelVariable];
+                cancelVariable.Value = true;
+            }
             this.DialogResult = DialogResult.Cancel;
         }
 
@@ -132,10 +135,6 @@ namespace Overlord.Commands.GEIncell2000.Worklist
                     }
                 }
 
-                // The rows are cleared before the file is chosen, so picking no file leaves an
-                // empty list while the plate count stays unchanged.
-                lsvWorklist.Items.Clear();
-
                 string Filename = string.Empty;
 
                 using (OpenFileDialog d = new OpenFileDialog())
@@ -156,6 +155,9 @@ namespace Overlord.Commands.GEIncell2000.Worklist
 
                 if (!string.IsNullOrEmpty(Filename))
                 {
+                    // The rows are cleared only once a file is chosen, so picking no file keeps
+                    // the list and the plate count as they were.
+                    lsvWorklist.Items.Clear();
                     _worklist = new WorklistCollection(Filename);
                     // A file that parses to zero plates is treated as invalid; _worklist has
                     // already been replaced and the list stays empty.

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Security;
 using System.Text;
 using System.Threading;
 using System.Xml;
@@ -55,6 +56,11 @@ namespace Imager
         /// When set, the next scan fails: the imager reports this text in an ImagerMessage.
         /// </summary>
         public string ScanFailure { get; set; }
+
+        /// <summary>
+        /// When set, each reply goes out in two writes, a moment apart.
+        /// </summary>
+        public bool SplitReplies { get; set; }
 
         public string Protocol { get; private set; }
         public string BaseFolder { get; private set; }
@@ -135,7 +141,11 @@ namespace Imager
                             var reply = Handle(message);
                             if (reply != null)
                             {
-                                socket.Send(Encoding.ASCII.GetBytes(reply));
+                                var bytes = Encoding.ASCII.GetBytes(reply);
+                                var first = SplitReplies ? bytes.Length / 2 : bytes.Length;
+                                socket.Send(bytes, first, SocketFlags.None);
+                                Thread.Sleep(SplitReplies ? 200 : 0);
+                                socket.Send(bytes, first, bytes.Length - first, SocketFlags.None);
                             }
                         }
                     }
@@ -143,6 +153,11 @@ namespace Imager
             }
             catch (Exception ex) when (ex is SocketException || ex is ObjectDisposedException)
             {
+            }
+            catch (XmlException ex)
+            {
+                // The imager drops a client that sends a message it cannot read.
+                _log.WriteLine($"Imager: rejected a malformed message: {ex.Message}");
             }
             _log.WriteLine("Imager: client disconnected");
         }
@@ -178,8 +193,8 @@ namespace Imager
                                      "<m:Lamp><m:Status>READY</m:Status><m:SecondsUntilReady>0</m:SecondsUntilReady></m:Lamp>" +
                                      "<m:PlateHeater><m:Status>OFF</m:Status><m:TargetTemperature>25</m:TargetTemperature><m:CurrentTemperature>25</m:CurrentTemperature></m:PlateHeater>" +
                                      $"<m:ImagerState><m:Number>{state}</m:Number></m:ImagerState>" +
-                                     $"<m:LastImageStack>{BaseFolder}</m:LastImageStack>" +
-                                     $"<m:ProtocolList><m:Protocol>{Protocol}</m:Protocol></m:ProtocolList>" +
+                                     $"<m:LastImageStack>{SecurityElement.Escape(BaseFolder)}</m:LastImageStack>" +
+                                     $"<m:ProtocolList><m:Protocol>{SecurityElement.Escape(Protocol)}</m:Protocol></m:ProtocolList>" +
                                      $"<m:Protocol><m:Status>{(Protocol != null).ToString().ToLower()}</m:Status></m:Protocol>" +
                                      "</m:ImagerStatus>");
                     case "Protocol":

@@ -46,6 +46,13 @@ namespace Overlord.Commands.GEIncell2000.Tests
             Configured(_imager.Port.ToString()).Runtime(Step(Command.ActionTypeEnum.CheckConnection));
             Assert.Equal(new[] { "GetImagerState" }, _imager.Received);
 
+            // A host name is looked up, and a reply that comes in two writes is read whole.
+            var named = Configured(_imager.Port.ToString());
+            named.Options["hostName"] = "localhost";
+            _imager.SplitReplies = true;
+            named.Runtime(Step(Command.ActionTypeEnum.CheckConnection));
+            Assert.Equal(new[] { "GetImagerState", "GetImagerState" }, _imager.Received);
+
             Settings.Default["CheckConnectionTimeout"] = 1;
             var error = Assert.Throws<INCellException>(() => Configured(FreePort().ToString()).Runtime(Step(Command.ActionTypeEnum.CheckConnection)));
             Assert.StartsWith("Timeout waiting for imager state. Last error reported", error.Message);
@@ -54,17 +61,20 @@ namespace Overlord.Commands.GEIncell2000.Tests
         [Fact]
         public void Run_sends_the_scan_and_waits_until_it_has_ended()
         {
+            var folder = Path.Combine(_folder, "Plates & Lids");
+            Directory.CreateDirectory(folder);
+            SetVariable("folderVar", folder);
             Configured(_imager.Port.ToString()).Runtime(RunStep());
 
             Assert.Equal(new[] { "Protocol", "ImageStack", "PlateInserted", "GetStatus", "StartScan" },
                 _imager.Received.Where(name => name != "GetImagerState"));
             Assert.Equal("GetImagerState", _imager.Received.Last());
             Assert.Equal("Assay.xaqp", _imager.Protocol);
-            Assert.Equal(_folder, _imager.BaseFolder);
+            Assert.Equal(folder, _imager.BaseFolder);
             Assert.Equal("Plate1A", _imager.Annotation);
             Assert.Equal("UNIQUE", _imager.FolderNaming);
             Assert.Equal(ImagerStandIn.WaitingForNextPlate, _imager.State);
-            Assert.True(Directory.Exists(Path.Combine(_folder, "Assay")));
+            Assert.True(Directory.Exists(Path.Combine(folder, "Assay")));
         }
 
         [Fact]

@@ -193,7 +193,7 @@ namespace Overlord.Commands.GEIncell2000.Tests
             {
                 "Please select a protocol to run",
                 "Please select a base path to save to ",
-                "Annotation cannot contain the following characters: &, \\, /, :, *, ?, <, >, |",
+                "Annotation cannot contain the following characters: &, \", \\, /, :, *, ?, <, >, |",
                 "Annotation cannot longer than 30 characters",
                 "Please select a string variable for the protocol to be associated to"
             }, driver.Messages);

@@ -109,7 +109,12 @@ namespace Overlord.Commands.GEIncell2000.Tests
             var file = WriteWorklist(Path.Combine(_folder, "saved.xml"));
             Settings.Default["WorklistDefaultPath"] = Path.Combine(_folder, "default.xml");
             string[] shown = null;
-            Drive(() => Configured().Runtime(CreateStep()),
+            var kept = 0;
+            Drive(new[] { DialogResult.Yes, DialogResult.Yes }, () => Configured().Runtime(CreateStep()),
+                form => Find<NumericUpDown>(form, "nudPlates").Value = 3,
+                form => Click(form, "btnLoadWorklist"),
+                form => form.Close(),
+                form => kept = Find<ListView>(form, "lsvWorklist").Items.Count,
                 form => Click(form, "btnLoadWorklist"),
                 form => ChooseFile(form, file),
                 form => shown = Find<ListView>(form, "lsvWorklist").Items.Cast<ListViewItem>()
@@ -117,6 +122,7 @@ namespace Overlord.Commands.GEIncell2000.Tests
                 form => Click(form, "btnOK"));
 
             var expected = new[] { "1|" + _protocolA + "|x", "2|" + _protocolB + "|y" };
+            Assert.Equal(3, kept);
             Assert.Equal(expected, shown);
             Assert.Equal(expected, Rows(new WorklistCollection(Path.Combine(_folder, "default.xml"))));
             Assert.Equal(2, Core.Variables["countVar"].Value);
@@ -140,6 +146,12 @@ namespace Overlord.Commands.GEIncell2000.Tests
             }, driver.Messages);
             Assert.Equal(true, Core.Variables["cancelVar"].Value);
             Assert.False(File.Exists(_defaultWorklist));
+
+            // With a cancel variable that does not exist, a confirmed cancel still closes the dialog.
+            driver = Drive(new[] { DialogResult.OK, DialogResult.Yes },
+                () => Configured().Runtime(Step(Command.ActionTypeEnum.CreateWorklist, p => { p.PlateCount = "countVar"; p.Cancel = "missingVar"; })),
+                form => Click(form, "btnCancel"));
+            Assert.Equal(new[] { "Invalid cancel variable selected - cannot find variable missingVar", "Are you sure you wish to cancel the Worklist" }, driver.Messages);
         }
 
         [Fact]
