@@ -144,8 +144,11 @@ namespace Imager
                                 var bytes = Encoding.ASCII.GetBytes(reply);
                                 var first = SplitReplies ? bytes.Length / 2 : bytes.Length;
                                 socket.Send(bytes, first, SocketFlags.None);
-                                Thread.Sleep(SplitReplies ? 200 : 0);
-                                socket.Send(bytes, first, bytes.Length - first, SocketFlags.None);
+                                if (SplitReplies)
+                                {
+                                    Thread.Sleep(200);
+                                    socket.Send(bytes, first, bytes.Length - first, SocketFlags.None);
+                                }
                             }
                         }
                     }
