@@ -17,7 +17,7 @@ namespace Overlord.Commands.GEIncell2000.Messages
             WaitingForPlate = ImagerStateWaitingForNextPlate,
             LoadDelay = ImagerStateLoadDelay,
             WaitingForStartScan = ImagerStateWaitingForStartScan,
-            LampWarmup = ImagerStateLampWarmpUp,
+            LampWarmup = ImagerStateLampWarmUp,
             Scanning = ImagerStateScanning,
             Error
         }

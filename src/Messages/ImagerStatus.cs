@@ -44,7 +44,7 @@ namespace Overlord.Commands.GEIncell2000.Messages
         internal ImagerStatus()
         {
             // The format "0.0" gives temperatures one decimal place.
-            _temperatureFormat = (0.0M.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            _temperatureFormat = "0.0";
             _protocolList = null;
             
             // Builds the body now, so a new instance is sendable with its defaults.

@@ -27,7 +27,7 @@ namespace Overlord.Commands.GEIncell2000.Messages
 		internal const	string	SoapMessageEndingPattern = "</soap:Envelope>";
 
 		// tags
-		internal const	string	SoapMessageTagEnvelopBody = "soap:Body";
+		internal const	string	SoapMessageTagEnvelopeBody = "soap:Body";
 		internal const	string	SoapMessageTagGetStatus = "m:GetStatus";
 		internal const	string	SoapMessageTagAbort = "m:Abort";
 		internal const	string	SoapMessageTagReason = "m:Reason";
@@ -42,7 +42,7 @@ namespace Overlord.Commands.GEIncell2000.Messages
 		internal const	string	SoapMessageTagClientMessage = "m:ClientMessage";
 		internal const	string	SoapMessageTagMessage = "m:Message";
 		internal const	string	SoapMessageTagImagerMessage = "m:ImagerMessage";
-		internal const	string	SoapMessageTagGetReady = "m:Ready";
+		internal const	string	SoapMessageTagReady = "m:Ready";
 		internal const	string	SoapMessageTagLoaded = "m:Loaded";
 		internal const	string	SoapMessageTagStartScan = "m:StartScan";
 		internal const	string	SoapMessageTagProtocolList = "m:ProtocolList";
@@ -72,14 +72,14 @@ namespace Overlord.Commands.GEIncell2000.Messages
 		internal const	int		ImagerStateWaitingForNextPlate = 1;
 		internal const	int		ImagerStateLoadDelay = 2;
 		internal const	int		ImagerStateWaitingForStartScan = 3;
-		internal const	int		ImagerStateLampWarmpUp = 4;
+		internal const	int		ImagerStateLampWarmUp = 4;
 		internal const	int		ImagerStateScanning = 5;
 
 		internal const	string	ImagerStateDescriptionIdle = "Idle";
 		internal const	string	ImagerStateDescriptionWaitingForNextPlate = "Waiting for Next Plate";
 		internal const	string	ImagerStateDescriptionLoadDelay = "Load delay";
 		internal const	string	ImagerStateDescriptionWaitingForStartScan = "Waiting for StartScan";
-		internal const	string	ImagerStateDescriptionLampWarmpUp = "Lamp Warm Up";
+		internal const	string	ImagerStateDescriptionLampWarmUp = "Lamp Warm Up";
 		internal const	string	ImagerStateDescriptionScanning = "Scanning";
 
 		// image stack folder naming

@@ -28,7 +28,7 @@ namespace Overlord.Commands.GEIncell2000.Messages
         internal PlateHeater()
         {
             // The format "0.0" gives temperatures one decimal place.
-            _temperatureFormat = (0.0M.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            _temperatureFormat = "0.0";
             CreateMessage();
 
         }

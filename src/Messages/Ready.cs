@@ -22,8 +22,7 @@ namespace Overlord.Commands.GEIncell2000.Messages
         public override string ToString()
         {
 
-            // Uses the GetReady tag, not a tag named Ready.
-            return RoboticsMessage.GetMessageNameFromTag(RoboticsMessage.SoapMessageTagGetReady);
+            return RoboticsMessage.GetMessageNameFromTag(RoboticsMessage.SoapMessageTagReady);
 
         }
 

@@ -5,7 +5,7 @@ namespace Overlord.Commands.GEIncell2000.Messages
       internal StartScan()
       {
          // The message body is fixed at construction; this message carries no parameters.
-         this._createMessage();
+         this.CreateMessage();
       }
 
       public override string ToString()
@@ -13,7 +13,7 @@ namespace Overlord.Commands.GEIncell2000.Messages
          return GetMessageNameFromTag( SoapMessageTagStartScan );
       }
 
-      private void _createMessage()
+      private void CreateMessage()
       {
          this.SoapMessageBody = "<m:StartScan/>";
       }
