@@ -48,7 +48,7 @@ namespace Overlord.Commands.GEIncell2000
         internal const string ErrorImagerMessageScanFailedUnknownResponse = "SCAN FAILED : UNKNOWN RESPONSE IS RECEIVED FROM ICS";
         internal const string ErrorImagerMessageScanFailedScannerIoException = "SCAN FAILED : SOCKET CONNECTION IO ERROR";
 
-        private static System.Net.IPAddress _localHostIPAddress = System.Net.IPAddress.Parse("127.0.0.1");
+        private static System.Net.IPAddress _localHostIPAddress = System.Net.IPAddress.Loopback;
 
         private Communicate _comm;
         private bool _isLocalHost;
@@ -250,9 +250,7 @@ namespace Overlord.Commands.GEIncell2000
 
         internal void Run(string protocol, string basepath, string annotation, string saveType)
         {
-            string msg = "GEINCell.INCell.Run - protocol={0} | basepath={1} | annotation={2} | saveType={3}";
-
-            Core.OverlordTraceSourceWrite(String.Format(msg,
+            Core.OverlordTraceSourceWrite(String.Format("GEINCell.INCell.Run - protocol={0} | basepath={1} | annotation={2} | saveType={3}",
                 protocol,
                 basepath,
                 annotation,
@@ -373,8 +371,7 @@ namespace Overlord.Commands.GEIncell2000
                 System.Threading.Thread.Sleep(1000);
 
                 // wait for machine to move from 'Waiting for PlateInserted' to 'Waiting for StartScan'
-                var waitForStartScanTimeout = DateTime.Now;
-                var endTime = waitForStartScanTimeout.AddMinutes(Settings.Default.PreRunCheckTimeout);
+                var endTime = DateTime.Now.AddMinutes(Settings.Default.PreRunCheckTimeout);
                 var state = -1;
                 // Each GetImagerStateNumber call here uses its own default timeout of
                 // GetImagerStateNumberTimeout * 60 seconds. A single slow call can therefore run
@@ -463,7 +460,7 @@ namespace Overlord.Commands.GEIncell2000
                 }
                 else
                 {
-                    Core.OverlordTraceSourceWrite(String.Format("GEINCell.INCell.Run - Checking parameters success"));
+                    Core.OverlordTraceSourceWrite("GEINCell.INCell.Run - Checking parameters success");
                     success = true;
                     break;
                 }
@@ -560,11 +557,11 @@ namespace Overlord.Commands.GEIncell2000
             if (allMessages.Count > 1)
             {
                 // due to 2 copies of same response coming back...
-                var allMessages2 = new List<RoboticsMessage>();
+                var uniqueMessages = new List<RoboticsMessage>();
                 foreach (var message in allMessages)
                 {
                     var isUnique = true;
-                    foreach (var existing in allMessages2)
+                    foreach (var existing in uniqueMessages)
                     {
                         if (message != existing && message.GetSoapMessage() == existing.GetSoapMessage())
                         {
@@ -573,10 +570,10 @@ namespace Overlord.Commands.GEIncell2000
                         }
                     }
 
-                    if (isUnique) allMessages2.Add(message);
+                    if (isUnique) uniqueMessages.Add(message);
                 }
 
-                allMessages = allMessages2;
+                allMessages = uniqueMessages;
             }
 
             // Duplicates are removed before the error check, so a repeated scan-failure text is
@@ -703,11 +700,11 @@ namespace Overlord.Commands.GEIncell2000
                 {
                     // if we cant then load it from the installed worklist
                     filename = Path.Combine(Core.InstallDirectory.FullName,
-                        String.Format("Worklists\\Worklist.xml"));
+                        "Worklists\\Worklist.xml");
                     if (!File.Exists(filename))
                     {
-                        throw new INCellException(String.Format("Worklist cannot be loaded. Default worklist " +
-                                                                "file does not exist."));
+                        throw new INCellException("Worklist cannot be loaded. Default worklist " +
+                                                  "file does not exist.");
                     }
                 }
                 try
@@ -765,7 +762,7 @@ namespace Overlord.Commands.GEIncell2000
                     if (String.IsNullOrEmpty(filename))
                     {
                         filename = Path.Combine(Core.InstallDirectory.FullName,
-                            String.Format("Worklists\\Worklist.xml"));
+                            "Worklists\\Worklist.xml");
                     }
                     var directory = Path.GetDirectoryName(filename);
                     if (directory != null && !Directory.Exists(directory)) Directory.CreateDirectory(directory);
