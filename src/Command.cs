@@ -350,22 +350,22 @@ namespace Overlord.Commands.GEIncell2000
                                 }
 
                                 state = _inCell.GetImagerStateNumber(0);
-                                // Only 0, 1 and 3 let the scan start. State 2 keeps waiting, state
-                                // 5 only changes the message the operator will see, and unlisted
-                                // states fall through as not ready.
+                                // Only Idle, WaitingForPlate and WaitingForStartScan let the scan
+                                // start. LoadDelay keeps waiting, Scanning only changes the message
+                                // the operator will see, and unlisted states fall through as not
+                                // ready.
                                 switch (state)
                                 {
-                                    // Idle, Scanning, Stopping (these are 0, 1, 3)
-                                    case 0:         // Idle
-                                    case 1:         // Scanning
-                                    case 3:         // Stopping
+                                    case (int)Messages.ImagerState.StateValue.Idle:
+                                    case (int)Messages.ImagerState.StateValue.WaitingForPlate:
+                                    case (int)Messages.ImagerState.StateValue.WaitingForStartScan:
                                         ready = true;
                                         break;
-                                    case 2:         // In Load Delay
+                                    case (int)Messages.ImagerState.StateValue.LoadDelay:
                                         // Sleep for 1 second and then try check again - until timeout is reached
                                         System.Threading.Thread.Sleep(1000);
-                                        // The deadline is only checked in state 2, after the
-                                        // one-second sleep. A loop that leaves state 2 never
+                                        // The deadline is only checked in LoadDelay, after the
+                                        // one-second sleep. A loop that leaves LoadDelay never
                                         // reaches it.
                                         if (System.DateTime.Compare(System.DateTime.Now, timeoutAt) == 1)
                                         {
@@ -373,7 +373,7 @@ namespace Overlord.Commands.GEIncell2000
                                             throw new INCellException($"Timeout waiting for IN Cell to become ready. Last status: {state}");
                                         }
                                         break;
-                                    case 5:         // Already Scanning
+                                    case (int)Messages.ImagerState.StateValue.Scanning:
                                         messageToOperator = "IN Cell is already scanning";
                                         break;
                                     default:
@@ -451,7 +451,7 @@ namespace Overlord.Commands.GEIncell2000
                         }
                         else
                         {
-                            // This is "unknown error" unless state 5 was seen.
+                            // This is "unknown error" unless Scanning was seen.
                             throw new INCellException(messageToOperator);
                         }
 
