@@ -38,7 +38,7 @@ namespace Overlord.Commands.GEIncell2000
 
       #region Public Constructors
 
-      internal SetupForm( string port, string host, Command.eIncellType incellType, bool checkPlate, int timeout, string savetype )
+      internal SetupForm( string port, string host, Command.eIncellType incellType, bool checkPlate, int timeout, string saveType )
       {
          this.InitializeComponent();
 
@@ -53,13 +53,12 @@ namespace Overlord.Commands.GEIncell2000
 
          // older worklists did not have the save type, so textbox would not populate
          // default to unique
-         if( string.IsNullOrEmpty( savetype ) )
+         if( string.IsNullOrEmpty( saveType ) )
          {
-            // Older worklists carry no save type, so UNIQUE is the default.
-            savetype = "UNIQUE";
+            saveType = "UNIQUE";
          }
 
-         this.SaveType = savetype;   
+         this.SaveType = saveType;   
       }
 
       #endregion
@@ -71,9 +70,9 @@ namespace Overlord.Commands.GEIncell2000
          //initialize controls
 
          //add enumeration for incell model
-         cboIncellType.Items.Add( ( "2000" ) );
-         cboIncellType.Items.Add( ( "2200" ) );
-         cboIncellType.Items.Add( ( "6000" ) );
+         cboIncellType.Items.Add( "2000" );
+         cboIncellType.Items.Add( "2200" );
+         cboIncellType.Items.Add( "6000" );
          //remove the e
          cboIncellType.Text = this.IncellType.ToString().Remove( 0, 1 );
 
@@ -95,7 +94,7 @@ namespace Overlord.Commands.GEIncell2000
             }
 
             // validate IP address format
-            var lipHost = IPAddress.Parse( this.txtHost.Text );
+            IPAddress.Parse( this.txtHost.Text );
             
             // set return variables
             this.HostName = this.txtHost.Text;
@@ -182,10 +181,10 @@ namespace Overlord.Commands.GEIncell2000
 
          try
          {
-            using( Ping _ping = new Ping() )
+            using( Ping ping = new Ping() )
             {
-               PingReply _reply = _ping.Send( host );
-               pingResult = ( _reply != null && _reply.Status == IPStatus.Success );
+               PingReply reply = ping.Send( host );
+               pingResult = ( reply != null && reply.Status == IPStatus.Success );
             }
          }
          catch( PingException ex )
