@@ -207,7 +207,7 @@ namespace Overlord.Commands.GEIncell2000
         /// Shared CheckedChanged handler for the radios. It recomputes all groups so that only the
         /// group for the checked mode is enabled.
         /// </summary>
-        private void rbRun_CheckedChanged(object sender, EventArgs e)
+        private void optAction_CheckedChanged(object sender, EventArgs e)
         {
             grpRunOptions.Enabled = optRun.Checked;
             grpSelectOptions.Enabled = optSelectProtocol.Checked;
@@ -249,9 +249,9 @@ namespace Overlord.Commands.GEIncell2000
                     }
                 }
             }
-            catch (Exception Exc)
+            catch (Exception ex)
             {
-                MessageBox.Show(Exc.Message, "Protocol Error", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(ex.Message, "Protocol Error", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
 
@@ -315,7 +315,7 @@ namespace Overlord.Commands.GEIncell2000
             this.grpRunOptions = new System.Windows.Forms.GroupBox();
             this.cboAnno = new System.Windows.Forms.ComboBox();
             this.label4 = new System.Windows.Forms.Label();
-            this.btnOpenProtcol = new System.Windows.Forms.Button();
+            this.btnOpenProtocol = new System.Windows.Forms.Button();
             this.cboPath = new System.Windows.Forms.ComboBox();
             this.btnOpenBasePath = new System.Windows.Forms.Button();
             this.cboProtocol = new System.Windows.Forms.ComboBox();
@@ -366,7 +366,7 @@ namespace Overlord.Commands.GEIncell2000
             this.optRun.TabIndex = 4;
             this.optRun.Text = "Run Protocol";
             this.optRun.UseVisualStyleBackColor = true;
-            this.optRun.CheckedChanged += new System.EventHandler(this.rbRun_CheckedChanged);
+            this.optRun.CheckedChanged += new System.EventHandler(this.optAction_CheckedChanged);
             // 
             // btnCancel
             // 
@@ -394,7 +394,7 @@ namespace Overlord.Commands.GEIncell2000
             // 
             this.grpRunOptions.Controls.Add(this.cboAnno);
             this.grpRunOptions.Controls.Add(this.label4);
-            this.grpRunOptions.Controls.Add(this.btnOpenProtcol);
+            this.grpRunOptions.Controls.Add(this.btnOpenProtocol);
             this.grpRunOptions.Controls.Add(this.cboPath);
             this.grpRunOptions.Controls.Add(this.btnOpenBasePath);
             this.grpRunOptions.Controls.Add(this.cboProtocol);
@@ -426,18 +426,18 @@ namespace Overlord.Commands.GEIncell2000
             this.label4.TabIndex = 50;
             this.label4.Text = "Annotation:";
             // 
-            // btnOpenProtcol
+            // btnOpenProtocol
             // 
-            this.btnOpenProtcol.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnOpenProtcol.Font = new System.Drawing.Font("Tahoma", 6.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.btnOpenProtcol.Location = new System.Drawing.Point(261, 22);
-            this.btnOpenProtcol.Margin = new System.Windows.Forms.Padding(3, 3, 9, 3);
-            this.btnOpenProtcol.Name = "btnOpenProtcol";
-            this.btnOpenProtcol.Size = new System.Drawing.Size(23, 23);
-            this.btnOpenProtcol.TabIndex = 1;
-            this.btnOpenProtcol.Text = "...";
-            this.btnOpenProtcol.UseVisualStyleBackColor = true;
-            this.btnOpenProtcol.Click += new System.EventHandler(this.btnOpenProtocol_Click);
+            this.btnOpenProtocol.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnOpenProtocol.Font = new System.Drawing.Font("Tahoma", 6.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btnOpenProtocol.Location = new System.Drawing.Point(261, 22);
+            this.btnOpenProtocol.Margin = new System.Windows.Forms.Padding(3, 3, 9, 3);
+            this.btnOpenProtocol.Name = "btnOpenProtocol";
+            this.btnOpenProtocol.Size = new System.Drawing.Size(23, 23);
+            this.btnOpenProtocol.TabIndex = 1;
+            this.btnOpenProtocol.Text = "...";
+            this.btnOpenProtocol.UseVisualStyleBackColor = true;
+            this.btnOpenProtocol.Click += new System.EventHandler(this.btnOpenProtocol_Click);
             // 
             // cboPath
             // 
@@ -501,7 +501,7 @@ namespace Overlord.Commands.GEIncell2000
             this.optSelectProtocol.TabIndex = 3;
             this.optSelectProtocol.Text = "Select Protocol Options at Runtime";
             this.optSelectProtocol.UseVisualStyleBackColor = true;
-            this.optSelectProtocol.CheckedChanged += new System.EventHandler(this.rbRun_CheckedChanged);
+            this.optSelectProtocol.CheckedChanged += new System.EventHandler(this.optAction_CheckedChanged);
             // 
             // grpSelectOptions
             // 
@@ -613,7 +613,7 @@ namespace Overlord.Commands.GEIncell2000
             this.optCreateWorklist.TabIndex = 1;
             this.optCreateWorklist.Text = "Create Worklist";
             this.optCreateWorklist.UseVisualStyleBackColor = true;
-            this.optCreateWorklist.CheckedChanged += new System.EventHandler(this.rbRun_CheckedChanged);
+            this.optCreateWorklist.CheckedChanged += new System.EventHandler(this.optAction_CheckedChanged);
             // 
             // optGetWorklist
             // 
@@ -624,7 +624,7 @@ namespace Overlord.Commands.GEIncell2000
             this.optGetWorklist.TabIndex = 2;
             this.optGetWorklist.Text = "Get Worklist Values at Runtime";
             this.optGetWorklist.UseVisualStyleBackColor = true;
-            this.optGetWorklist.CheckedChanged += new System.EventHandler(this.rbRun_CheckedChanged);
+            this.optGetWorklist.CheckedChanged += new System.EventHandler(this.optAction_CheckedChanged);
             // 
             // grpWorklistGet
             // 
@@ -857,7 +857,7 @@ namespace Overlord.Commands.GEIncell2000
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.ComboBox cboFolderVariable;
-        private System.Windows.Forms.Button btnOpenProtcol;
+        private System.Windows.Forms.Button btnOpenProtocol;
         private System.Windows.Forms.ComboBox cboCancel;
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.PictureBox picIncell;

@@ -207,7 +207,7 @@ namespace Overlord.Commands.GEIncell2000.Tests
             Action action = null;
             Drive(() => action = command.Edit(Step(Command.ActionTypeEnum.CheckConnection)),
                 form => Find<RadioButton>(form, "optRun").Checked = true,
-                form => Click(form, "btnOpenProtcol"),
+                form => Click(form, "btnOpenProtocol"),
                 form => ChooseFile(form, _protocolFile),
                 form => Click(form, "btnOpenBasePath"),
                 form => ChooseFolder(form, _folder),
