@@ -42,48 +42,48 @@ namespace Overlord.Commands.GEIncell2000
                 // writes them; one that appears earlier than expected is skipped and its field
                 // keeps its default.
                 using (StringReader sr = new StringReader(parameters))
-                using (XmlReader xtr = XmlReader.Create(sr, settings))
+                using (XmlReader reader = XmlReader.Create(sr, settings))
                 {
                     // !Get the action type
-                    if (xtr.ReadToDescendant("actionType"))
+                    if (reader.ReadToDescendant("actionType"))
                         ActionType = (Command.ActionTypeEnum)
-                            Enum.Parse(typeof(Command.ActionTypeEnum), xtr.ReadString());
+                            Enum.Parse(typeof(Command.ActionTypeEnum), reader.ReadString());
 
                     // !Get the protocol being requested
-                    if (xtr.ReadToFollowing("protocolFile"))
-                        ProtocolFile = xtr.ReadString();
+                    if (reader.ReadToFollowing("protocolFile"))
+                        ProtocolFile = reader.ReadString();
 
                     // !Get the base path variable
-                    if (xtr.ReadToFollowing("basePath"))
-                        BasePath = xtr.ReadString();
+                    if (reader.ReadToFollowing("basePath"))
+                        BasePath = reader.ReadString();
 
                     // !Get the protocol variable
-                    if (xtr.ReadToFollowing("protocolVariable"))
-                        ProtocolVariable = xtr.ReadString();
+                    if (reader.ReadToFollowing("protocolVariable"))
+                        ProtocolVariable = reader.ReadString();
 
                     // !Get the folder variable
-                    if (xtr.ReadToFollowing("folderVariable"))
-                        FolderVariable = xtr.ReadString();
+                    if (reader.ReadToFollowing("folderVariable"))
+                        FolderVariable = reader.ReadString();
 
                     // !Get the cancel
-                    if (xtr.ReadToFollowing("cancel"))
-                        Cancel = xtr.ReadString();
+                    if (reader.ReadToFollowing("cancel"))
+                        Cancel = reader.ReadString();
 
                     // !Get the annotation requested
-                    if (xtr.ReadToFollowing("annotation"))
-                        Annotation = xtr.ReadString();
+                    if (reader.ReadToFollowing("annotation"))
+                        Annotation = reader.ReadString();
 
                     // !Get the annotation variable
-                    if (xtr.ReadToFollowing("annoVariable"))
-                        AnnoVariable = xtr.ReadString();
+                    if (reader.ReadToFollowing("annoVariable"))
+                        AnnoVariable = reader.ReadString();
 
                     // !Get the plate number
-                    if (xtr.ReadToFollowing("plateNumber"))
-                        PlateNumber = xtr.ReadString();
+                    if (reader.ReadToFollowing("plateNumber"))
+                        PlateNumber = reader.ReadString();
 
                     // !Get the plate count
-                    if (xtr.ReadToFollowing("plateCount"))
-                        PlateCount = xtr.ReadString();
+                    if (reader.ReadToFollowing("plateCount"))
+                        PlateCount = reader.ReadString();
                 }
 
             }
@@ -94,28 +94,28 @@ namespace Overlord.Commands.GEIncell2000
         public override string ToString()
         {
             // The XML declaration is left out so that the string can be embedded in other XML.
-            XmlWriterSettings tWriterSettings = new XmlWriterSettings();{
-                tWriterSettings.CloseOutput = true;
-                tWriterSettings.OmitXmlDeclaration = true;
+            XmlWriterSettings writerSettings = new XmlWriterSettings();{
+                writerSettings.CloseOutput = true;
+                writerSettings.OmitXmlDeclaration = true;
             }
 
             StringBuilder sb = new StringBuilder(300);
-            using (XmlWriter xWriter = XmlWriter.Create(sb, tWriterSettings))
+            using (XmlWriter writer = XmlWriter.Create(sb, writerSettings))
             {
                 // This element order is the order the constructor expects on read; change both
                 // together.
-                xWriter.WriteStartElement("GEINCell");
-                xWriter.WriteElementString("actionType", ActionType.ToString());
-                xWriter.WriteElementString("protocolFile", ProtocolFile);
-                xWriter.WriteElementString("basePath", BasePath);
-                xWriter.WriteElementString("protocolVariable", ProtocolVariable);
-                xWriter.WriteElementString("folderVariable", FolderVariable);
-                xWriter.WriteElementString("cancel", Cancel);
-                xWriter.WriteElementString("annotation", Annotation);
-                xWriter.WriteElementString("annoVariable", AnnoVariable);
-                xWriter.WriteElementString("plateNumber", PlateNumber);
-                xWriter.WriteElementString("plateCount", PlateCount);
-                xWriter.WriteEndElement();
+                writer.WriteStartElement("GEINCell");
+                writer.WriteElementString("actionType", ActionType.ToString());
+                writer.WriteElementString("protocolFile", ProtocolFile);
+                writer.WriteElementString("basePath", BasePath);
+                writer.WriteElementString("protocolVariable", ProtocolVariable);
+                writer.WriteElementString("folderVariable", FolderVariable);
+                writer.WriteElementString("cancel", Cancel);
+                writer.WriteElementString("annotation", Annotation);
+                writer.WriteElementString("annoVariable", AnnoVariable);
+                writer.WriteElementString("plateNumber", PlateNumber);
+                writer.WriteElementString("plateCount", PlateCount);
+                writer.WriteEndElement();
             }
 
 

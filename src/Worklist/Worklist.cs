@@ -48,72 +48,72 @@ namespace Overlord.Commands.GEIncell2000.Worklist
          if( !String.IsNullOrEmpty( worklist ) )
          {
             // read the worklist string/file into a string reader
-            StringReader _reader;
+            StringReader reader;
             // The argument is taken as a file path when such a file exists, otherwise as the XML
             // text itself.
             if( File.Exists( worklist ) )
             {
-               using( var _stream = new StreamReader( worklist ) )
+               using( var stream = new StreamReader( worklist ) )
                {
-                  _reader = new StringReader( _stream.ReadToEnd() );
+                  reader = new StringReader( stream.ReadToEnd() );
                }
             }
             else
             {
-               _reader = new StringReader( worklist );
+               reader = new StringReader( worklist );
             }
 
             // open an xml reader on the string reader
-            var _settings = new XmlReaderSettings { CloseInput = true };
+            var settings = new XmlReaderSettings { CloseInput = true };
 
-            var _plateNumber = 0;
-            var _protocolName = string.Empty;
-            var _annotation = string.Empty;
+            var plateNumber = 0;
+            var protocolName = string.Empty;
+            var annotation = string.Empty;
 
-            using( var _xml = XmlReader.Create( _reader, _settings ) )
+            using( var xml = XmlReader.Create( reader, settings ) )
             {
                do
                {
                   // BasePath may appear anywhere in the document; the last occurrence wins.
-                  if( _xml.Name == "BasePath" && _xml.NodeType == XmlNodeType.Element )
+                  if( xml.Name == "BasePath" && xml.NodeType == XmlNodeType.Element )
                   {
-                     BasePath = _xml.ReadString();
+                     BasePath = xml.ReadString();
                   }
 
-                  if( _xml.Name == "Plate" && _xml.NodeType == XmlNodeType.Element )
+                  if( xml.Name == "Plate" && xml.NodeType == XmlNodeType.Element )
                   {
                      // This inner loop shares the reader with the outer one and consumes the rest
                      // of the document, so all plates are read here and the outer loop then ends.
                      do
                      {
-                        if( _xml.Name == "Number" && _xml.NodeType == XmlNodeType.Element )
+                        if( xml.Name == "Number" && xml.NodeType == XmlNodeType.Element )
                         {
                            // A non-numeric Number throws FormatException and aborts the whole
                            // load.
-                           _plateNumber = int.Parse( _xml.ReadString() );
+                           plateNumber = int.Parse( xml.ReadString() );
                         }
 
-                        if( _xml.Name == "Protocol" && _xml.NodeType == XmlNodeType.Element )
+                        if( xml.Name == "Protocol" && xml.NodeType == XmlNodeType.Element )
                         {
-                           _protocolName = _xml.ReadString();
+                           protocolName = xml.ReadString();
                         }
 
-                        if( _xml.Name == "Annotation" && _xml.NodeType == XmlNodeType.Element )
+                        if( xml.Name == "Annotation" && xml.NodeType == XmlNodeType.Element )
                         {
-                           _annotation = _xml.ReadString();
+                           annotation = xml.ReadString();
                         }
 
                         // A plate is added at its end tag with whatever values were last read; the
                         // fields are not reset, so a plate missing Protocol or Annotation inherits
                         // the previous plate's value.
-                        if( _xml.Name == "Plate" && _xml.NodeType == XmlNodeType.EndElement )
+                        if( xml.Name == "Plate" && xml.NodeType == XmlNodeType.EndElement )
                         {
                            // add the plate to the collection
-                           Add( _plateNumber, new Worklist( _plateNumber, _protocolName, _annotation ) );
+                           Add( plateNumber, new Worklist( plateNumber, protocolName, annotation ) );
                         }
-                     } while( _xml.Read() );
+                     } while( xml.Read() );
                   }
-               } while( _xml.Read() );
+               } while( xml.Read() );
             }
          }
       }
@@ -126,11 +126,11 @@ namespace Overlord.Commands.GEIncell2000.Worklist
       {
          StringBuilder xmlString;
 
-         var _xmlSettings = new XmlWriterSettings { CloseOutput = true, OmitXmlDeclaration = true, Indent = true };
+         var xmlSettings = new XmlWriterSettings { CloseOutput = true, OmitXmlDeclaration = true, Indent = true };
 
-         using( var _xml = XmlWriter.Create( xmlString = new StringBuilder(), _xmlSettings ) )
+         using( var xml = XmlWriter.Create( xmlString = new StringBuilder(), xmlSettings ) )
          {
-            _xml.WriteStartElement( "Worklist" );
+            xml.WriteStartElement( "Worklist" );
 
             // Throws after the root start tag is written, so no partial XML is returned; the using
             // still disposes the writer.
@@ -139,18 +139,18 @@ namespace Overlord.Commands.GEIncell2000.Worklist
                throw new INCellException( "Worklist's Base Path has not been set yet" );
             }
 
-            _xml.WriteElementString( "BasePath", BasePath );
+            xml.WriteElementString( "BasePath", BasePath );
             // Plates are written in dictionary enumeration order, not sorted by number.
-            foreach( var _plate in this.Values )
+            foreach( var plate in this.Values )
             {
-               _xml.WriteStartElement( "Plate" );
-               _xml.WriteElementString( "Number", _plate.PlateNumber.ToString() );
-               _xml.WriteElementString( "Protocol", _plate.ProtocolName );
-               _xml.WriteElementString( "Annotation", _plate.Annotation );
-               _xml.WriteEndElement();
+               xml.WriteStartElement( "Plate" );
+               xml.WriteElementString( "Number", plate.PlateNumber.ToString() );
+               xml.WriteElementString( "Protocol", plate.ProtocolName );
+               xml.WriteElementString( "Annotation", plate.Annotation );
+               xml.WriteEndElement();
             }
 
-            _xml.WriteEndElement();
+            xml.WriteEndElement();
          }
 
 

@@ -61,8 +61,7 @@ namespace Overlord.Commands.GEIncell2000.Worklist
             // never on OK; an unknown key, already warned of on load, raises none.
             if (Core.Variables.ContainsKey(_cancelVariable))
             {
-                Variable cancelVariable = Core.Variables[_cancelVariable];
-                cancelVariable.Value = true;
+                Core.Variables[_cancelVariable].Value = true;
             }
             this.DialogResult = DialogResult.Cancel;
         }
@@ -100,13 +99,11 @@ namespace Overlord.Commands.GEIncell2000.Worklist
 
                         if (d.ShowDialog() == DialogResult.OK)
                         {
-                            string protocol = d.FileName;
-
                             foreach (ListViewItem item in lsvWorklist.SelectedItems)
                             {
                                 // Subitem 1 holds the protocol path; every selected plate gets the
                                 // same file.
-                                item.SubItems[1].Text = protocol;
+                                item.SubItems[1].Text = d.FileName;
                             }
                         }
                     }
@@ -135,7 +132,7 @@ namespace Overlord.Commands.GEIncell2000.Worklist
                     }
                 }
 
-                string Filename = string.Empty;
+                string filename = string.Empty;
 
                 using (OpenFileDialog d = new OpenFileDialog())
                 {
@@ -149,16 +146,16 @@ namespace Overlord.Commands.GEIncell2000.Worklist
 
                     if (d.ShowDialog() == DialogResult.OK)
                     {
-                        Filename = d.FileName;
+                        filename = d.FileName;
                     }
                 }
 
-                if (!string.IsNullOrEmpty(Filename))
+                if (!string.IsNullOrEmpty(filename))
                 {
                     // The rows are cleared only once a file is chosen, so picking no file keeps
                     // the list and the plate count as they were.
                     lsvWorklist.Items.Clear();
-                    _worklist = new WorklistCollection(Filename);
+                    _worklist = new WorklistCollection(filename);
                     // A file that parses to zero plates is treated as invalid; _worklist has
                     // already been replaced and the list stays empty.
                     if (_worklist.Count == 0)
@@ -196,7 +193,7 @@ namespace Overlord.Commands.GEIncell2000.Worklist
                 // before any file is chosen.
                 string content = this.SaveWorkList();
 
-                string Filename = string.Empty;
+                string filename = string.Empty;
 
                 using (SaveFileDialog d = new SaveFileDialog())
                 {
@@ -210,14 +207,14 @@ namespace Overlord.Commands.GEIncell2000.Worklist
 
                     if (d.ShowDialog() == DialogResult.OK)
                     {
-                        Filename = d.FileName;
+                        filename = d.FileName;
                     }
                 }
 
                 // An empty name means the dialog was dismissed, and nothing is written.
-                if (!string.IsNullOrEmpty(Filename))
+                if (!string.IsNullOrEmpty(filename))
                 {
-                    File.WriteAllText(Filename, content);
+                    File.WriteAllText(filename, content);
                 }
             }
             catch (Exception ex)
@@ -268,13 +265,12 @@ namespace Overlord.Commands.GEIncell2000.Worklist
         {
             if (!_loadingWorklist)
             {
-                NumericUpDown c = (NumericUpDown)sender;
                 // Shrinking drops rows from the end, losing their protocol and annotation; growing
                 // appends rows numbered from the current count plus one, e.g. 3 rows raised to 5
                 // adds plates 4 and 5.
-                if (lsvWorklist.Items.Count > c.Value)
+                if (lsvWorklist.Items.Count > nudPlates.Value)
                 {
-                    while (lsvWorklist.Items.Count > c.Value)
+                    while (lsvWorklist.Items.Count > nudPlates.Value)
                     {
                         lsvWorklist.Items.RemoveAt(lsvWorklist.Items.Count - 1);
                     }
@@ -300,11 +296,9 @@ namespace Overlord.Commands.GEIncell2000.Worklist
                     {
                         if (f.ShowDialog() == DialogResult.OK)
                         {
-                            string annotation = f.Annotation;
-
                             foreach (ListViewItem item in lsvWorklist.SelectedItems)
                             {
-                                item.SubItems[2].Text = annotation;
+                                item.SubItems[2].Text = f.Annotation;
                             }
                         }
                     }
