@@ -131,8 +131,8 @@ namespace Overlord.Commands.GEIncell2000
                 Connect();
 
                 _tcpClient.Client.ReceiveBufferSize = 65536;
-                ASCIIEncoding asen = new ASCIIEncoding();
-                byte[] messageBytes = asen.GetBytes(message);
+                ASCIIEncoding encoding = new ASCIIEncoding();
+                byte[] messageBytes = encoding.GetBytes(message);
                 Core.OverlordTraceSourceWrite($"GEINCell.Communicate.SendMessage - messageBytes.Length={messageBytes.Length}");
                 int sendResponse = _tcpClient.Client.Send(messageBytes, messageBytes.Length, SocketFlags.None);
                 Core.OverlordTraceSourceWrite($"GEINCell.Communicate.SendMessage - sendResponse={sendResponse}");
@@ -153,7 +153,7 @@ namespace Overlord.Commands.GEIncell2000
                         numBytesRead = _tcpClient.Client.Receive(bytesToRead, bytesToRead.Length, SocketFlags.None);
                         Core.OverlordTraceSourceWrite($"GEINCell.Communicate.SendMessage - byteCount={numBytesRead}");
                         // ASCII decoding turns bytes above 127 into '?'.
-                        response += asen.GetString(bytesToRead, 0, numBytesRead);
+                        response += encoding.GetString(bytesToRead, 0, numBytesRead);
                     } while (numBytesRead > 0 && !response.TrimEnd().EndsWith(":Envelope>", StringComparison.Ordinal));
                     Core.OverlordTraceSourceWrite($"GEINCell.Communicate.SendMessage - response={response}");
                     return response;
